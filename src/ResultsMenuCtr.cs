@@ -35,6 +35,8 @@ public class ResultsMenuCtr : MonoBehaviour {
         UpdateCoinsBar();
         UpdateX2CoinsBar();
         UpdateNewMissionBar();
+        GameController.instance.UpdateEarnedCoins();
+        GameController.instance.UpdateCoinsText();
         UpdateUpgradeBar();
     }
 

@@ -28,6 +28,11 @@ public class ShopController : MonoBehaviour
         StartCoroutine("PriceLocalization");
     }
 
+    void OnDestroy()
+    {
+        PurchaseManager.OnPurchaseConsumable -= OnSuccessConsumable;
+    }
+
     IEnumerator PriceLocalization()
     {
         // Waits one frame after Start before reading products from the store controller.

@@ -1,0 +1,75 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// First-run tutorial: one mob at a time from spawn points 0 to 3 (left, right, up, down); the hint
+/// for its side shows when it reaches the hero, and killing it sends the next one.
+/// </summary>
+public class TutorialCtr : MonoBehaviour
+{
+    public bool tutor;
+    public int spawnPoint;
+
+    public GameObject leftHint;
+    public GameObject rightHint;
+    public GameObject upHint;
+    public GameObject downHint;
+
+    public static TutorialCtr instance;
+
+    private void Awake()
+    {
+        instance = this;
+        tutor = PlayerPrefs.GetInt("firstRun", 0) != 1;
+    }
+
+    private IEnumerator Start()
+    {
+        // Waits one frame so the spawner's Start has set up its mob lists.
+        yield return null;
+        if (tutor)
+        {
+            EnemiesSpawner.instance.SpawnMob(spawnPoint);
+        }
+    }
+
+    public void StopAll()
+    {
+        foreach (GameObject mob in EnemiesSpawner.instance.mobs)
+        {
+            if (mob.activeInHierarchy)
+            {
+                mob.GetComponent<mob1>().anims.speed = 0;
+            }
+        }
+        Hint().SetActive(true);
+    }
+
+    /// <summary>
+    /// Also called for every mob the king kills, so it does nothing outside the tutorial.
+    /// </summary>
+    public void SpawnNew()
+    {
+        if (!tutor)
+        {
+            return;
+        }
+        Hint().SetActive(false);
+        spawnPoint++;
+        if (spawnPoint > 3)
+        {
+            tutor = false;
+            GameController.instance.BeginSpawn();
+        }
+        else
+        {
+            EnemiesSpawner.instance.SpawnMob(spawnPoint);
+        }
+    }
+
+    private GameObject Hint()
+    {
+        GameObject[] hints = { leftHint, rightHint, upHint, downHint };
+        return hints[spawnPoint];
+    }
+}
