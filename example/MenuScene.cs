@@ -47,7 +47,7 @@ public static class MenuScene
         MissionsCtr missions = Obj("Missions", managers).AddComponent<MissionsCtr>();
         missions.gameObject.AddComponent<MenuMissionsCtr>();
         Missions(missions.gameObject.AddComponent<MissionsData>());
-        missions.reminder = Obj("Missions Reminder", main, false);
+        missions.reminder = Text("Missions Reminder", main, "!", false).gameObject;
         missions.starsText = Text("Stars", ui.missionsMenu.transform);
         RectTransform starTarget = new GameObject("Stars Target", typeof(RectTransform)).GetComponent<RectTransform>();
         starTarget.SetParent(ui.missionsMenu.transform);
@@ -96,7 +96,7 @@ public static class MenuScene
         rate.timesPlayedDelay = 3;
 
         UpgradesReminderCtr upgrades = Obj("Upgrades Reminder", managers).AddComponent<UpgradesReminderCtr>();
-        upgrades.reminder = Obj("Upgrade Reminder", main, false);
+        upgrades.reminder = Text("Upgrade Reminder", main, "!", false).gameObject;
 
         DailyQuestCtr quest = Obj("Daily Quest", managers).AddComponent<DailyQuestCtr>();
         quest.readyMark = Text("Daily Ready", ui.dailyQuestMenu.transform, "READY", false).gameObject;
