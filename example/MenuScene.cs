@@ -44,7 +44,7 @@ public static class MenuScene
         ui.remindSilverChestMenu = Menu("Silver Chest", canvas);
         Transform main = ui.mainMenu.transform;
 
-        MissionsCtr missions = Obj("Missions", managers).AddComponent<MissionsCtr>();
+        MissionsCtr missions = Obj("Missions Controller", managers).AddComponent<MissionsCtr>();
         missions.gameObject.AddComponent<MenuMissionsCtr>();
         Missions(missions.gameObject.AddComponent<MissionsData>());
         missions.reminder = Text("Missions Reminder", main, "!", false).gameObject;
@@ -98,7 +98,7 @@ public static class MenuScene
         UpgradesReminderCtr upgrades = Obj("Upgrades Reminder", managers).AddComponent<UpgradesReminderCtr>();
         upgrades.reminder = Text("Upgrade Reminder", main, "!", false).gameObject;
 
-        DailyQuestCtr quest = Obj("Daily Quest", managers).AddComponent<DailyQuestCtr>();
+        DailyQuestCtr quest = Obj("Daily Quest Controller", managers).AddComponent<DailyQuestCtr>();
         quest.readyMark = Text("Daily Ready", ui.dailyQuestMenu.transform, "READY", false).gameObject;
         quest.timer = Text("Daily Timer", main).gameObject.AddComponent<daysTimer>();
         quest.timer.keyName = "dailyQuest";

@@ -68,7 +68,7 @@ public class daysTimer : MonoBehaviour
 
         // Whole days past the first midnight; negative before it, zero during the first day after
         // it.
-        return (DateTime.Now - midnight).Days;
+        return (int)Math.Floor((DateTime.Now - midnight).TotalDays);
     }
 
     void updateTimer()

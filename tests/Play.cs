@@ -30,6 +30,8 @@ public static class Play
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         UnityPurchasing.payResult = false;
+        PlayGamesScript.posted.Clear();
+        MNRateUsPopup.current = null;
         Random.InitState(7);
         if (!firstRun)
         {
@@ -51,6 +53,15 @@ public static class Play
         {
             GameController.instance.StopSpawn();
         }
+    }
+
+    /// <summary>
+    /// Loads the menu scene again, keeping the save.
+    /// </summary>
+    public static void Reload()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        Do("wait 0.1");
     }
 
     public static void Do(params string[] lines)
