@@ -145,6 +145,11 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
+        public new string name
+        {
+            get { return gameObject.name; }
+        }
+
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
