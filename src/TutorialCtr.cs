@@ -23,14 +23,22 @@ public class TutorialCtr : MonoBehaviour
         tutor = PlayerPrefs.GetInt("firstRun", 0) != 1;
     }
 
-    private IEnumerator Start()
+    private void Start()
     {
-        // Waits one frame so the spawner's Start has set up its mob lists.
-        yield return null;
         if (tutor)
         {
-            EnemiesSpawner.instance.SpawnMob(spawnPoint);
+            StartCoroutine("SendNext");
         }
+    }
+
+    /// <summary>
+    /// The mob is sent a frame later: at the start the spawner's Start has not set up its lists yet,
+    /// and after a kill the hero's strike is still going through them.
+    /// </summary>
+    private IEnumerator SendNext()
+    {
+        yield return null;
+        EnemiesSpawner.instance.SpawnMob(spawnPoint);
     }
 
     public void StopAll()
@@ -63,7 +71,7 @@ public class TutorialCtr : MonoBehaviour
         }
         else
         {
-            EnemiesSpawner.instance.SpawnMob(spawnPoint);
+            StartCoroutine("SendNext");
         }
     }
 

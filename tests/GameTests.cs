@@ -259,7 +259,8 @@ public class GameTests
             Assert.Contains(Engine.Live, g => g.name == "Hint" && g.GetComponent<UnityEngine.UI.Text>().text.Contains(Play.sides[point].ToString().ToLower()));
             Assert.Equal("1", Play.Text("HP"));
             Play.Do(Play.swipes[Play.sides[point]], "wait 0.3");
-            Assert.False(mob.activeInHierarchy);
+            Assert.Equal(point + 1, TutorialCtr.instance.spawnPoint);
+            Assert.Equal(point + 1, MobDeathPartyclesSpawner.instance.pars.Count);
             Assert.False(Play.Shown("Hint"));
         }
         Assert.False(TutorialCtr.instance.tutor);
