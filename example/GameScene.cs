@@ -96,8 +96,8 @@ public static class GameScene
         tutorial.upHint = Text("Hint", canvas, "Swipe up to strike!", false).gameObject;
         tutorial.downHint = Text("Hint", canvas, "Swipe down to strike!", false).gameObject;
         SoundsCtr sounds = game.AddComponent<SoundsCtr>();
-        sounds.source = Source(game);
-        sounds.music = Source(game);
+        sounds.source = game.AddComponent<AudioSource>();
+        sounds.music = game.AddComponent<AudioSource>();
         sounds.heroSpawn = Clip("hero spawn");
         sounds.heroMiss = Clip("miss");
         sounds.heroDie = Clip("hero dies");

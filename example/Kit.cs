@@ -40,13 +40,6 @@ public static class Kit
         return new AudioClip { name = name };
     }
 
-    public static AudioSource Source(GameObject g, string clip = null)
-    {
-        AudioSource s = g.AddComponent<AudioSource>();
-        s.clip = clip == null ? null : Clip(clip);
-        return s;
-    }
-
     public static MinMaxSlider Range(float min, float max)
     {
         return new MinMaxSlider { minVal = min, maxVal = max };

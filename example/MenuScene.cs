@@ -14,7 +14,7 @@ public static class MenuScene
 
     public static void Build()
     {
-        Obj("Main Camera", null).AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+        Obj("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
         Obj("Plane").layer = 8;
         ObjectRotator model = Obj("Hero Model").AddComponent<ObjectRotator>();
         Anim(model.gameObject);
@@ -107,8 +107,8 @@ public static class MenuScene
         quest.timer.OnComplete.AddListener(quest.UpdateBars);
 
         SoundsCtr sounds = Obj("Sounds", managers).AddComponent<SoundsCtr>();
-        sounds.source = Source(sounds.gameObject);
-        sounds.music = Source(sounds.gameObject);
+        sounds.source = sounds.gameObject.AddComponent<AudioSource>();
+        sounds.music = sounds.gameObject.AddComponent<AudioSource>();
         sounds.menuBGM = Clip("menu music");
 
         Obj("Cross Scene Data").AddComponent<CrossSceneData>().minUpgradePrice = 150;
