@@ -36,7 +36,7 @@ namespace UnityEngine
             GameObject copy = Engine.Clone(original);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            Engine.Activated(copy, false);
+            Engine.Activated(copy);
             return copy;
         }
 
@@ -83,15 +83,15 @@ namespace UnityEngine
             {
                 return;
             }
-            List<GameObject> before = Engine.ActiveTree(this);
+            List<GameObject> wasActive = Engine.ActiveTree(this);
             active = value;
             if (value)
             {
-                Engine.Activated(this, Engine.building);
+                Engine.Activated(this);
             }
             else
             {
-                Engine.Deactivated(before);
+                Engine.Deactivated(wasActive);
             }
         }
 
