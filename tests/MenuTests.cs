@@ -132,6 +132,7 @@ public class MenuTests
         PlayerPrefs.SetString("dailyQuest", DateTime.Now.AddDays(-1).ToString());
         Play.Reload();
         Assert.Equal("READY", Play.Text("Daily Timer"));
+        Assert.True(DailyQuestCtr.instance.readyMark.activeSelf);
         Play.Do("click MenuSceneUICTR.EnableDailyQuestMenu");
         Assert.True(Play.Shown("Daily Ready"));
 
