@@ -119,13 +119,13 @@ namespace UnityEngine
             return (T)(object)components.Find(c => c is T);
         }
 
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName)
         {
             if (activeInHierarchy)
             {
                 foreach (Component c in components.ToArray())
                 {
-                    Engine.Call(c as MonoBehaviour, methodName, value);
+                    Engine.Call(c as MonoBehaviour, methodName);
                 }
             }
         }
