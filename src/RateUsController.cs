@@ -91,12 +91,12 @@ public class RateUsController : MonoBehaviour {
 
         rateUsPopUp.AddRateUsListener(() =>
         {
-            PlayerPrefs.SetInt("rateAccepts", 1);
+            PlayerPrefs.SetInt("rateAccepts", PlayerPrefs.GetInt("rateAccepts", 0) == 0 ? 1 : 2);
         });
 
         rateUsPopUp.AddDeclineListener(() =>
         {
-            PlayerPrefs.SetInt("rateAccepts", 1);
+            PlayerPrefs.SetInt("rateAccepts", PlayerPrefs.GetInt("rateAccepts", 0) == 0 ? 1 : 2);
         });
 
         rateUsPopUp.AddDismissListener(() =>

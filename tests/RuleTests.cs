@@ -132,6 +132,13 @@ public class RuleTests
         PlayerPrefs.SetInt("timesPlayed", 9);
         Play.Reload();
         Assert.Null(MNRateUsPopup.current);
+
+        PlayerPrefs.SetString("lastRateUsDate", DateTime.Now.AddDays(-1).ToString());
+        Play.Reload();
+        Assert.NotNull(MNRateUsPopup.current);
+        Play.Do("popup rate");
+        Play.Reload();
+        Assert.Null(MNRateUsPopup.current);
     }
 
     [Fact]
