@@ -152,7 +152,8 @@ public class MenuSceneUICTR : MonoBehaviour
         canEnableLast = false;
         // When an overlay is showing, it is closed first so the popup stacks on the real screen
         // and not on the overlay; this assumes the stack is not empty.
-        if (currMenu != mainMenu)
+        if (currMenu != mainMenu && currMenu != worldsMenu && currMenu != upgradeMenu
+            && currMenu != missionsMenu && currMenu != creditsMenu)
         {
             currMenu.SetActive(false);
             lastMenus[lastMenus.Count - 1].SetActive(true);

@@ -53,15 +53,8 @@ public class TutorialCtr : MonoBehaviour
         Hint().SetActive(true);
     }
 
-    /// <summary>
-    /// Also called for every mob the king kills, so it does nothing outside the tutorial.
-    /// </summary>
     public void SpawnNew()
     {
-        if (!tutor)
-        {
-            return;
-        }
         Hint().SetActive(false);
         spawnPoint++;
         if (spawnPoint > 3)

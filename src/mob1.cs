@@ -240,7 +240,7 @@ public class mob1 : MonoBehaviour
         {
             DropCoins();
         }
-        else
+        else if (TutorialCtr.instance.tutor)
         {
             TutorialCtr.instance.SpawnNew();
         }
