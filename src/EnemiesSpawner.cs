@@ -92,7 +92,7 @@ public class EnemiesSpawner : MonoBehaviour
 		// until SpeedUpSpawnDelay lowers them apart.
 		mobsMinSpawnDelay = LevelBuilder.instance.mobsSpawnDelay.maxVal;
 		// Each mob type owns an equal slice of the chance range; with 4 types each slice is 0.25.
-		oneMobFullChance = 1f / (float)mobTypes.Length;
+		oneMobFullChance = 1f / mobTypes.Length;
 		// Higher skill percentage moves the delay from maxVal toward minVal; at 50 percent it lies
 		// halfway between them.
 		freezeDelay = Mathf.Lerp(SpellsCtr.instance.freezeDelay.maxVal, SpellsCtr.instance.freezeDelay.minVal, SkillsData.instance.freezePerc / 100f);
@@ -166,7 +166,7 @@ public class EnemiesSpawner : MonoBehaviour
 		}
 	}
 
-	private void CheckHedoDeath()
+	private void CheckHeroDeath()
 	{
 		if (PlayerCtr.instance.died)
 		{
@@ -210,13 +210,13 @@ public class EnemiesSpawner : MonoBehaviour
 		// the type slices a roll can reach. For example, with 4 types and a curve value of 0.5,
 		// only types 0 and 1 can be picked.
 		float val = Mathf.Clamp01(time / LevelBuilder.instance.timeForAllMobs);
-		float num = LevelBuilder.instance.mobsSpawnChance.Evaluate(val);
-		float num2 = Random.Range(0f, num);
+		float reach = LevelBuilder.instance.mobsSpawnChance.Evaluate(val);
+		float roll = Random.Range(0f, reach);
 		for (int i = 0; i < mobTypes.Length; i++)
 		{
 			if (i < mobTypes.Length - 1)
 			{
-				if (num2 <= oneMobFullChance * (float)(i + 1))
+				if (roll <= oneMobFullChance * (i + 1))
 				{
 					return i;
 				}
@@ -251,20 +251,20 @@ public class EnemiesSpawner : MonoBehaviour
 
 
 
-	private void Spawn(int rm, List<GameObject> list, int sp = -1)
+	private void Spawn(int type, List<GameObject> list, int sp = -1)
 	{
 		int index;
 		if (sp == -1) 
 			index = Random.Range(0, spawnPoints.Count);
 		else 
 			index = sp;
-		GameObject gameObject = Object.Instantiate(mobTypes[rm], spawnPoints[index].position,
+		GameObject mob = Object.Instantiate(mobTypes[type], spawnPoints[index].position,
 			Quaternion.identity);
 		// Mobs are tracked per type for reuse, and in mobs for KingSkeleton's proximity kill; the
 		// list argument is not used here.
-		mobsT[rm].Add(gameObject);
-		mobs.Add(gameObject);
-		allObjs.Add(gameObject);
+		mobsT[type].Add(mob);
+		mobs.Add(mob);
+		allObjs.Add(mob);
 	}
 
 	private void Spawn(GameObject obj, List<GameObject> list, int sp = -1)
@@ -274,30 +274,30 @@ public class EnemiesSpawner : MonoBehaviour
 			index = Random.Range(0, spawnPoints.Count);
 		else
 			index = sp;
-		GameObject gameObject = Object.Instantiate(obj, spawnPoints[index].position, Quaternion.identity);
-		list.Add(gameObject);
-		allObjs.Add(gameObject);
+		GameObject spawned = Object.Instantiate(obj, spawnPoints[index].position, Quaternion.identity);
+		list.Add(spawned);
+		allObjs.Add(spawned);
 	}
 
 	private void Spawn(GameObject obj, List<GameObject> list, Vector3 sp)
 	{
-		GameObject gameObject = Object.Instantiate(obj, sp, Quaternion.identity);
-		list.Add(gameObject);
-		allObjs.Add(gameObject);
+		GameObject spawned = Object.Instantiate(obj, sp, Quaternion.identity);
+		list.Add(spawned);
+		allObjs.Add(spawned);
 	}
 
 	public void SpawnMob(int sp = -1)
 	{
-		int num = SetMobOfChance();
-		foreach (GameObject item in mobsT[num])
+		int type = SetMobOfChance();
+		foreach (GameObject mob in mobsT[type])
 		{
-			if (!item.activeInHierarchy)
+			if (!mob.activeInHierarchy)
 			{
-				Respawn(item, sp);
+				Respawn(mob, sp);
 				return;
 			}
 		}
-		Spawn(num, mobs, sp);
+		Spawn(type, mobs, sp);
 	}
 
 	private void SpawnCoin(int sp)
@@ -374,8 +374,7 @@ public class EnemiesSpawner : MonoBehaviour
 			lockedindex = 2;
 			eulers = new Vector3(0f, 270f, 0f);
 		}
-		Quaternion rotation = Quaternion.Euler(eulers);
-		GameObject gameObject = Object.Instantiate(kingSkel, kingSkelSpawnPoints[index].position, rotation);
+		Object.Instantiate(kingSkel, kingSkelSpawnPoints[index].position, Quaternion.Euler(eulers));
 	}
 
 	public void UnlockAllSpawnPoints()
