@@ -170,26 +170,26 @@ public class GameMissionsCtr : MonoBehaviour
 
 	public void CheckEarnedCoins()
 	{
-		int num = PlayerPrefs.GetInt("totalCoins1", 0);
+		int totalCoins1 = PlayerPrefs.GetInt("totalCoins1", 0);
 		// Each of the three totals is kept separately so each can be reset on its own when its
 		// mission unlocks.
-		PlayerPrefs.SetInt("totalCoins1", num + GameController.instance.coinsFromGame);
-		num += GameController.instance.coinsFromGame;
-		int num2 = PlayerPrefs.GetInt("totalCoins2", 0);
-		PlayerPrefs.SetInt("totalCoins2", num2 + GameController.instance.coinsFromGame);
-		num2 += GameController.instance.coinsFromGame;
-		int num3 = PlayerPrefs.GetInt("totalCoins3", 0);
-		PlayerPrefs.SetInt("totalCoins3", num3 + GameController.instance.coinsFromGame);
-		num3 += GameController.instance.coinsFromGame;
-		if (num3 >= 2000)
+		PlayerPrefs.SetInt("totalCoins1", totalCoins1 + GameController.instance.coinsFromGame);
+		totalCoins1 += GameController.instance.coinsFromGame;
+		int totalCoins2 = PlayerPrefs.GetInt("totalCoins2", 0);
+		PlayerPrefs.SetInt("totalCoins2", totalCoins2 + GameController.instance.coinsFromGame);
+		totalCoins2 += GameController.instance.coinsFromGame;
+		int totalCoins3 = PlayerPrefs.GetInt("totalCoins3", 0);
+		PlayerPrefs.SetInt("totalCoins3", totalCoins3 + GameController.instance.coinsFromGame);
+		totalCoins3 += GameController.instance.coinsFromGame;
+		if (totalCoins3 >= 2000)
 		{
 			EnableMission(11, "totalCoins3");
 		}
-		if (num2 >= 500)
+		if (totalCoins2 >= 500)
 		{
 			EnableMission(5, "totalCoins2");
 		}
-		if (num >= 50)
+		if (totalCoins1 >= 50)
 		{
 			EnableMission(2, "totalCoins1");
 		}
@@ -207,10 +207,9 @@ public class GameMissionsCtr : MonoBehaviour
 
 	private void CheckMissions(string key, params int[] ids)
 	{
-		int[] array = ids;
-		foreach (int num in array)
+		foreach (int id in ids)
 		{
-			if (PlayerPrefs.GetInt(num + "mission", 0) == 3)
+			if (PlayerPrefs.GetInt(id + "mission", 0) == 3)
 			{
 				return;
 			}

@@ -25,26 +25,26 @@ public class MenuMissionsCtr : MonoBehaviour
 
 	public void CheckEarnedCoins(int newCoins)
 	{
-		int num = PlayerPrefs.GetInt("totalCoins1", 0);
-		PlayerPrefs.SetInt("totalCoins1", num + newCoins);
-		num += newCoins;
-		int num2 = PlayerPrefs.GetInt("totalCoins2", 0);
-		PlayerPrefs.SetInt("totalCoins2", num2 + newCoins);
-		num2 += newCoins;
-		int num3 = PlayerPrefs.GetInt("totalCoins3", 0);
-		PlayerPrefs.SetInt("totalCoins3", num3 + newCoins);
-		num3 += newCoins;
+		int totalCoins1 = PlayerPrefs.GetInt("totalCoins1", 0);
+		PlayerPrefs.SetInt("totalCoins1", totalCoins1 + newCoins);
+		totalCoins1 += newCoins;
+		int totalCoins2 = PlayerPrefs.GetInt("totalCoins2", 0);
+		PlayerPrefs.SetInt("totalCoins2", totalCoins2 + newCoins);
+		totalCoins2 += newCoins;
+		int totalCoins3 = PlayerPrefs.GetInt("totalCoins3", 0);
+		PlayerPrefs.SetInt("totalCoins3", totalCoins3 + newCoins);
+		totalCoins3 += newCoins;
 		CheckOpenCoinsQuest();
 		MissionsCtr.instance.UpdateBars();
-		if (num3 >= 2000)
+		if (totalCoins3 >= 2000)
 		{
 			EnableMission(11, "totalCoins3");
 		}
-		if (num2 >= 500)
+		if (totalCoins2 >= 500)
 		{
 			EnableMission(5, "totalCoins2");
 		}
-		if (num >= 50)
+		if (totalCoins1 >= 50)
 		{
 			EnableMission(2, "totalCoins1");
 		}
@@ -62,10 +62,9 @@ public class MenuMissionsCtr : MonoBehaviour
 
 	private void CheckMissions(string key, params int[] ids)
 	{
-		int[] array = ids;
-		foreach (int num in array)
+		foreach (int id in ids)
 		{
-			if (PlayerPrefs.GetInt(num + "mission", 0) == 3)
+			if (PlayerPrefs.GetInt(id + "mission", 0) == 3)
 			{
 				return;
 			}
