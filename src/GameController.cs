@@ -51,8 +51,7 @@ public class GameController : MonoBehaviour
 
 	public void UpdateCoinsText(bool anim = true)
 	{
-		int @int = PlayerPrefs.GetInt("coins", 0);
-		coinsText.text = @int.ToString();
+		coinsText.text = PlayerPrefs.GetInt("coins", 0).ToString();
 		if (anim)
 		{
 			coinsBarAnims.SetTrigger("update");

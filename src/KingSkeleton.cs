@@ -45,9 +45,7 @@ public class KingSkeleton : MonoBehaviour
 
 	private void UpdateRotation()
 	{
-		Vector3 vector = transform.position - PlayerCtr.instance.transform.position;
-		Quaternion rotation = Quaternion.LookRotation(vector);
-		transform.rotation = rotation;
+		transform.rotation = Quaternion.LookRotation(transform.position - PlayerCtr.instance.transform.position);
 	}
 
 	private void KillCloseMobs()
