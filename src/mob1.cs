@@ -107,7 +107,7 @@ public class mob1 : MonoBehaviour
 
     private void UpdateStuff()
     {
-        SetSreezeFactor();
+        SetFreezeFactor();
         SetAnimsSpeed();
 
         if (transform.position.z == 0)
@@ -170,7 +170,7 @@ public class mob1 : MonoBehaviour
         }
     }
 
-    protected void SetSreezeFactor()
+    protected void SetFreezeFactor()
     {
         if (SpellsCtr.instance.isFreezing)
         {
