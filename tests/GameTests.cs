@@ -8,7 +8,7 @@ public class GameTests
     static PlayerCtr Hero => PlayerCtr.instance;
 
     [Fact]
-    public void G1_SwipePicksTheSideByQuadrantAndStrikesTheMobThere()
+    public void SwipePicksTheSideByQuadrantAndStrikesTheMobThere()
     {
         Play.Game();
         Spawner.SpawnMob(2);
@@ -31,7 +31,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G2_WavesComeFasterAndBringPickupsOnTheirTimers()
+    public void WavesComeFasterAndBringPickupsOnTheirTimers()
     {
         Play.Menu();
         PlayerPrefs.SetInt("armoramount", 100000);
@@ -55,7 +55,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G3_MobWalksInHitsIsPushedBackAndDiesWithRewards()
+    public void MobWalksInHitsIsPushedBackAndDiesWithRewards()
     {
         Play.Menu();
         PlayerPrefs.SetInt("armoramount", 3);
@@ -89,7 +89,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G4_StrikingPickupsFreezesKillsAllOrCollectsCoins()
+    public void StrikingPickupsFreezesKillsAllOrCollectsCoins()
     {
         Play.Game();
         Spawner.freezeDelay = 0.6f;
@@ -123,7 +123,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G5_KingComesAtTheScoreKillsNearMobsDropsCoinsAndLeaves()
+    public void KingComesAtTheScoreKillsNearMobsDropsCoinsAndLeaves()
     {
         Play.Game(quiet: false);
         string[] order = Spawner.spawnPoints.Select(p => p.name).ToArray();
@@ -151,7 +151,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G6_HeroDiesAndTheResultsShowTheRun()
+    public void HeroDiesAndTheResultsShowTheRun()
     {
         Play.Game();
         Play.DieWithOneCoin();
@@ -175,7 +175,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G7_DoubleCoinsBanksTheRunsCoinsOnceMore()
+    public void DoubleCoinsBanksTheRunsCoinsOnceMore()
     {
         Play.Game();
         Play.DieWithOneCoin();
@@ -187,7 +187,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G8_ResurrectFadesRestoresHpAndClearsTheField()
+    public void ResurrectFadesRestoresHpAndClearsTheField()
     {
         Play.Game();
         Play.DieWithOneCoin();
@@ -205,7 +205,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G9_LeavingARunGoesHomeRestartsOrOpensATab()
+    public void LeavingARunGoesHomeRestartsOrOpensATab()
     {
         Play.Game();
         Play.Do("click GameController.GoToMissions", "wait 0.1");
@@ -225,7 +225,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G10_RunsUnlockTheWaitingMissionsAndResetTheirProgress()
+    public void RunsUnlockTheWaitingMissionsAndResetTheirProgress()
     {
         Play.Menu();
         PlayerPrefs.SetInt("killedCaterpillars", 49);
@@ -246,7 +246,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G11_TutorialSendsOneMobASideWithHintsThenStartsTheWaves()
+    public void TutorialSendsOneMobASideWithHintsThenStartsTheWaves()
     {
         Play.Game(firstRun: true, quiet: false);
         Assert.True(TutorialCtr.instance.tutor);
@@ -271,7 +271,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G12_SavedWeaponAndArmourShow()
+    public void SavedWeaponAndArmourShow()
     {
         Play.Menu();
         PlayerPrefs.SetInt("weapon", 2);

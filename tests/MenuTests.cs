@@ -9,7 +9,7 @@ public class MenuTests
     static MissionBar[] Bars => MissionsCtr.instance.bars;
 
     [Fact]
-    public void M1_ScreensOpenAndCloseThroughTheBackStack()
+    public void ScreensOpenAndCloseThroughTheBackStack()
     {
         Play.Menu();
         Play.Do("click MenuSceneUICTR.EnableWorldsMenu");
@@ -41,7 +41,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_MissionsBoardOpensCollectsAndHandsOutTheNextMission()
+    public void MissionsBoardOpensCollectsAndHandsOutTheNextMission()
     {
         Play.Menu();
         Play.Do("click MenuSceneUICTR.EnableMissionsMenu");
@@ -71,7 +71,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_PaidPackAddsItsCoinsOnceEvenAfterTheMenuWasLoadedTwice()
+    public void PaidPackAddsItsCoinsOnceEvenAfterTheMenuWasLoadedTwice()
     {
         Play.Menu();
         Play.Do("click MenuSceneUICTR.EnableStoreMenu");
@@ -95,7 +95,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_RateUsShowsAfterSomeGamesAndOnceMoreOnALaterDay()
+    public void RateUsShowsAfterSomeGamesAndOnceMoreOnALaterDay()
     {
         Play.Menu();
         for (int i = 0; i < 3; i++)
@@ -121,7 +121,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_DailyTimerCountsToMidnightThenShowsReady()
+    public void DailyTimerCountsToMidnightThenShowsReady()
     {
         Play.Menu();
         TimeSpan left = TimeSpan.Parse(Play.Text("Daily Timer"));
@@ -141,7 +141,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_DraggedModelTiltsSpringsBackAndAutoRotates()
+    public void DraggedModelTiltsSpringsBackAndAutoRotates()
     {
         Play.Menu();
         Transform model = Engine.Live.Single(g => g.name == "Hero Model").transform;
@@ -161,7 +161,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M7_UpgradeReminderShowsOnceTheCoinsReachTheCheapestUpgrade()
+    public void UpgradeReminderShowsOnceTheCoinsReachTheCheapestUpgrade()
     {
         Play.Menu();
         PlayerPrefs.SetInt("coins", 149);

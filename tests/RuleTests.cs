@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on.
+/// The rules that play and the menus rest on.
 /// </summary>
 public class RuleTests
 {
